@@ -3,7 +3,7 @@ namespace TausendIp_000000 {
   class TransmisorSurGard {
     public int port=3;
     public int baud=5;
-    public int format=4;
+    public int format=3;
     public int parity=0;
     public int rec=4;
     public int line=1;
@@ -58,7 +58,7 @@ namespace TausendIp_000000 {
       else
         e+="R";
       e+=ev.code.ToString("000")+ev.part.ToString("00");
-      e+=ev.zone.ToString("00")+"\x14";
+      e+=ev.zone.ToString("000")+"\x14";
       ackTimer=10;
       heartbeatTimer=600;
       return e;
