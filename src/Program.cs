@@ -14,7 +14,7 @@ namespace TausendIp_000000 {
         lock (t) {
           t.procRx(rx,sp.BytesToRead>0?sp.Read(rx,0,rx.Length):0);
           t.ticProcess();
-          if (t.hearBeatRequest) sp.Write(t.genHeartBeat());
+          if (t.heartBeatRequest) sp.Write(t.genHeartBeat());
           if (t.change) Console.WriteLine("link "+(t.ok?"ok":"down"));
           t.change=false;
         }

@@ -12,7 +12,7 @@ namespace TausendIp_000000 {
     public bool change=false;
     int heartbeatTimer;
     int ackTimer;
-    public bool hearBeatRequest=false;
+    public bool heartBeatRequest=false;
 
     int[] baudRates={300,600,1200,2400,4800,9600,19200,38400};
     int[] dataBits={5,6,7,8};
@@ -40,13 +40,13 @@ namespace TausendIp_000000 {
         }
       }
       if (heartbeatTimer>0) heartbeatTimer--;
-      else hearBeatRequest=true;
+      else heartBeatRequest=true;
     }
     string recId() {
       return rec.ToString("00")+line.ToString("0");
     }
     public string genHeartBeat() {
-      hearBeatRequest=false;
+      heartBeatRequest=false;
       ackTimer=10;
       heartbeatTimer=600;
       return "1"+recId()+"           @    \x14";

@@ -23,9 +23,9 @@ public class TransmisorSurGardTests {
     for (int i=0;i<10;i++) t.ticProcess();
     Assert.True(!t.ok&&t.change);
     for (int i=0;i<149;i++) t.ticProcess();
-    Assert.False(t.hearBeatRequest);
+    Assert.False(t.heartBeatRequest);
     t.ticProcess();
-    Assert.True(t.hearBeatRequest);
+    Assert.True(t.heartBeatRequest);
   }
   [Fact]
   public void lineSettings() {
